@@ -10,10 +10,10 @@ public class CAR : MonoBehaviour
     public Transform rfwM;      // Right front wheel mesh
     public Transform lrwM;      // Left rear wheel mesh
     public Transform rrwM;      // Right rear wheel mesh
-    private int lfwRot = 0;     // X axis rotation of the wheel mesh
-    private int rfwRot = 0;     // X axis rotation of the wheel mesh
-    private int lrwRot = 0;     // X axis rotation of the wheel mesh
-    private int rrwRot = 0;     // X axis rotation of the wheel mesh
+    private float lfwRot = 0;   // X axis rotation of the wheel mesh
+    private float rfwRot = 0;   // X axis rotation of the wheel mesh
+    private float lrwRot = 0;   // X axis rotation of the wheel mesh
+    private float rrwRot = 0;   // X axis rotation of the wheel mesh
     public int steerMax = 10;   // Maximum Steering Angle
     public int steerRate = 10;  // Rate Of Steering
     public int engineMax = 15;  // Max amount of torque the motor is generating
@@ -56,15 +56,14 @@ public class CAR : MonoBehaviour
     void Update()
     {
         // rpm to degrees per second is rpm * 360 / 60; at 60 rpm and 0.02 s per frame that adds
-        // 7.2 degrees. The int cast drops the fraction every frame, so slow wheels may appear not
-        // to turn.
-        lfwRot = (int)Mathf.Repeat(lfwRot + Time.deltaTime * lfw.rpm * 360 / 60, 360);
+        // 7.2 degrees.
+        lfwRot = Mathf.Repeat(lfwRot + Time.deltaTime * lfw.rpm * 360 / 60, 360);
         lfwM.localRotation = Quaternion.Euler(lfwRot, lfw.steerAngle, 0);
-        rfwRot = (int)Mathf.Repeat(rfwRot + Time.deltaTime * rfw.rpm * 360 / 60, 360);
+        rfwRot = Mathf.Repeat(rfwRot + Time.deltaTime * rfw.rpm * 360 / 60, 360);
         rfwM.localRotation = Quaternion.Euler(rfwRot, rfw.steerAngle, 0);
-        lrwRot = (int)Mathf.Repeat(lrwRot + Time.deltaTime * lrw.rpm * 360 / 60, 360);
+        lrwRot = Mathf.Repeat(lrwRot + Time.deltaTime * lrw.rpm * 360 / 60, 360);
         lrwM.localRotation = Quaternion.Euler(lrwRot, lrw.steerAngle, 0);
-        rrwRot = (int)Mathf.Repeat(rrwRot + Time.deltaTime * rrw.rpm * 360 / 60, 360);
+        rrwRot = Mathf.Repeat(rrwRot + Time.deltaTime * rrw.rpm * 360 / 60, 360);
         rrwM.localRotation = Quaternion.Euler(rrwRot, rrw.steerAngle, 0);
     }
 
