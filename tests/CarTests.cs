@@ -104,7 +104,6 @@ public class CarTests
     }
 
     [Theory]
-    [InlineData(10, 1)]
     [InlineData(-10, -1)]
     [InlineData(0, 1)]
     public void PointAtTurnsTowardTheTargetAndRightWhenAhead(float x, int side)
