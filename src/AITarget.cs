@@ -29,6 +29,7 @@ public class AITarget : MonoBehaviour
             else if (dist > closeEnough && dist <= closeSlow)
             {
                 transform.GetComponent<CAR>().Accelerate(0);
+                transform.GetComponent<CAR>().Brake(0);
             }
             else
             {

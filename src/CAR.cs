@@ -83,10 +83,12 @@ public class CAR : MonoBehaviour
 
     public void Accelerate(float spd)   // Accelerates the car
     {
-        // Throttle integrates engineCur at engineAcc per second up to ±engineMax; 0 keeps the
-        // current torque and negative input reverses it.
+        // Throttle integrates engineCur at engineAcc per second up to ±engineMax; 0 cuts the
+        // torque so the car coasts, and negative input reverses it.
         if (spd - 0 != 0)
             engineCur += spd * engineAcc * Time.fixedDeltaTime;
+        else
+            engineCur = 0;
         if (engineCur > engineMax)
             engineCur = engineMax;
         if (engineCur < engineMax * -1)

@@ -64,7 +64,6 @@ public class CarTests
         Car.is4WD = is4WD;
         Car.isRWD = isRWD;
         Car.Accelerate(1);
-        Car.Accelerate(0);
         float[] expected = { 0.3f * front, 0.3f * front, 0.3f * rear, 0.3f * rear };
         for (int i = 0; i < 4; i++)
             Assert.Equal(expected[i], Wheels[i].motorTorque, 4);
@@ -82,12 +81,14 @@ public class CarTests
     }
 
     [Theory]
-    [InlineData(10, 20, 1, 0.3f, 0)]
+    [InlineData(10, 20, 1, 0.6f, 0)]
     [InlineData(-3, 6, -1, 0, 0)]
     [InlineData(1, 2, 1, 0, 50)]
     public void AITargetSteersTowardTheTargetAndDrivesByDistance(float x, float z, int side, float torque, float brake)
     {
         scene = Program.Scene(x, z);
+        Car.Accelerate(1);
+        Car.Brake(1);
         Program.Step(scene);
         Assert.Equal(0.2f * side, Car.lfw.steerAngle, 4);
         Assert.Equal(torque, Car.rrw.motorTorque, 4);
