@@ -50,7 +50,7 @@ public class CAR : MonoBehaviour
         rrw.sidewaysFriction = lfw.sidewaysFriction;
 
         // A low centre of mass, 0.9 below the rigidbody origin, resists rolling over in turns.
-        transform.GetComponentInChildren<Rigidbody>().centerOfMass = new Vector3(0, 0.9f * -1, 0);
+        transform.GetComponentInChildren<Rigidbody>().centerOfMass = new Vector3(0, -0.9f, 0);
     }
 
     void Update()
@@ -85,7 +85,7 @@ public class CAR : MonoBehaviour
     {
         // Throttle integrates engineCur at engineAcc per second up to ±engineMax; 0 cuts the
         // torque so the car coasts, and negative input reverses it.
-        if (spd - 0 != 0)
+        if (spd != 0)
             engineCur += spd * engineAcc * Time.fixedDeltaTime;
         else
             engineCur = 0;
