@@ -15,7 +15,7 @@ public class PointAt : MonoBehaviour
 
         if (whichWay < 0)
         {
-            transform.Rotate(0, (rotationSpeed * -1) * Time.fixedDeltaTime, 0);
+            transform.Rotate(0, -rotationSpeed * Time.fixedDeltaTime, 0);
         }
 
         if (!(whichWay < 0))
